@@ -1,0 +1,34 @@
+using AsaasSDK.Objetos;
+using System;
+
+namespace AsaasSDK.Funcoes
+{
+    public class CreateCustomer
+    {
+        public static CommandResultAsaas Execute(dynamic token, dynamic customer)
+        {
+            try
+            {
+                var obj = new Endpoints(typeof(CreateCustomer), token.Access_Token, token.Sandbox);
+
+                var request = obj.Request(MetodosAPi.CreateCustomer(), customer);
+
+                return new CommandResultAsaas()
+                {
+                    success = true,
+                    mensagem = "Cliente cadastrado com sucesso.\n",
+                    data = request
+                };
+            }
+            catch (Exception ex)
+            {
+                return new CommandResultAsaas()
+                {
+                    success = false,
+                    mensagem = "Erro ao cadastrar cliente.\n" + ex.Message,
+                    data = ""
+                };
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using AsaasSDK.Objetos;
+using System;
+
+namespace AsaasSDK.Funcoes
+{
+    public class MarcarCobrancaComoPaga
+    {
+        public static CommandResultAsaas Execute(dynamic token, String id_da_cobranca, dynamic param)
+        {
+            try
+            {
+                var obj = new Endpoints(typeof(MarcarCobrancaComoPaga), token.Access_Token, token.Sandbox);
+
+                var request = obj.Request(MetodosAPi.MarcarCobrancaComoPaga(id_da_cobranca), param);
+
+                return new CommandResultAsaas()
+                {
+                    success = true,
+                    mensagem = "Cobrança marcada como paga com sucesso.\n",
+                    data = request
+                };
+            }
+            catch (Exception ex)
+            {
+                return new CommandResultAsaas()
+                {
+                    success = false,
+                    mensagem = "Erro ao marcar cobrança como paga.\n" + ex.Message,
+                    data = ""
+                };
+            }
+        }
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using System.Net;
+using System.Threading;
+using System.Diagnostics;
+using System.IO;
+
+namespace Atualizador
+{
+    public partial class frmAtualizar : Form
+    {
+        private static string urlUpdate = "https://updates.example/update/";
+        public static bool homologacao = false;
+        private static string path = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
+        private int totalArquivos;
+        private int totalArquivosBaixados;
+        private static bool _stop;
+        
+        public static string currentVersion()
+        {
+            if (File.Exists(path + "\\ValbeVo.exe"))
+            {
+                return FileVersionInfo.GetVersionInfo(path + "\\ValbeVo.exe").FileVersion;
+            }
+
+            return "0.0.0.0";
+        }
+
+        public static bool CheckForInternetConnection()
+        {
+            try
+            {
+                using (var client = new WebClient())
+                using (client.OpenRead("http://www.google.com"))
+                    return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        public frmAtualizar()
+        {
+            InitializeComponent();
+            if (homologacao) this.Text = this.Text + "(HOMOLOGAÇÃO)";
+            if (CheckForInternetConnection() == false)
+            {
+                MessageBox.Show(string.Format("Conexões com a Internet não estão disponíveis."), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                System.Threading.Thread.Sleep(10000);
+                this.Close();
+                Application.Exit();
+                return;
+            }
+        }
+
+        private string getLatestVersion()
+        {
+            if (File.Exists(path + "\\update.txt"))
+            {
+                var linhas = File.ReadAllLines(path + "\\update.txt");
+                return (string)linhas[0];
+            }
+            return "0.0.0.0";
+        }
+        private string[] getAllFilesToDownload()
+        {
+            return File.ReadAllLines(path + "\\update.txt");
+        }
+        private void downloadFiles()
+        {
+            lbDownload.Text = "Executando Download...(" + totalArquivosBaixados + "/" + totalArquivos + ")";
+            Application.DoEvents();
+            string[] linhas = getAllFilesToDownload();
+            totalArquivos = linhas.Length - 2;
+            Application.DoEvents();
+            int linha = 0;
+            foreach (string arquivo in linhas)
+            {
+                linha++;
+                if (linha <= 2)
+                {
+                    if (linha == 1)
+                    {
+                        File.WriteAllText(path + "\\versionserver.txt", arquivo);
+                    }
+                    else if (linha == 2)
+                    {
+                        progress_bar.Minimum = 0;
+                        progress_bar.Maximum = int.Parse(arquivo);
+
+                    }
+                    continue;
+                }
+                string destino = path + "\\" + arquivo;
+                if (!dentroDaPasta(destino))
+                {
+                    totalArquivos--;
+                    continue;
+                }
+                WebClient webClient = new WebClient();
+                webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(webClient_DownloadProgressChanged);                
+                webClient.DownloadFileCompleted += delegate(object senderD, AsyncCompletedEventArgs eD)
+                {
+                    totalArquivosBaixados++;
+                    lbDownload.Text = "Executando Download...(" + totalArquivosBaixados + "/" + totalArquivos + ")";
+                    Application.DoEvents();
+                    return;
+                };
+
+                webClient.DownloadFileAsync(new Uri(urlUpdate + arquivo), destino);
+                
+            }
+
+        }
+
+        private static bool dentroDaPasta(string destino)
+        {
+            try
+            {
+                string basePath = Path.GetFullPath(path).TrimEnd('\\') + "\\";
+                string full = Path.GetFullPath(destino);
+                return full.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        void webClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            progress_bar.Value = progress_bar.Maximum;
+            lbDownload.Text = "Download Complete (" + totalArquivosBaixados + "/" + totalArquivos + ")";
+
+        }
+
+        void webClient_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+        {
+            progress_bar.Value = Math.Min(progress_bar.Maximum, progress_bar.Value + ((int)e.BytesReceived / 1024));
+            Application.DoEvents();
+        }
+
+        private void VereficaDownload(Object info)
+        {
+            while (!_stop)
+            {
+                if (!_stop && totalArquivos > 0 && totalArquivos == totalArquivosBaixados)
+                {
+                    progress_bar.Invoke(new Action(() =>
+                    {
+                        progress_bar.Value = progress_bar.Maximum;
+                        lbDownload.Text = "Download Complete";
+                    }));
+                    abrirEmissor();
+                }
+            }
+        }
+
+        private static void abrirEmissor()
+        {
+            _stop = true;
+            try
+            {
+                Process.Start(path + "\\ValbeVo.exe");
+            }
+            catch (System.Exception ex)
+            {
+                MessageBox.Show(string.Format("Erro Fatal:\n{0}\n{1}", ex.Message, ex.InnerException), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+            }
+            
+            Application.Exit();
+        }
+        private void frmAtualizar_Load(object sender, EventArgs e)
+        {
+
+            try
+            {
+                string emissorName = "ValbeVo";
+                Process[] procesos = Process.GetProcesses();
+                foreach (Process proceso in procesos)
+                {
+                    if (proceso.ProcessName.ToUpper() == emissorName.ToUpper())
+                        if (!proceso.CloseMainWindow())
+                        {
+                            proceso.Kill();
+                            break;
+                        }
+                        else
+                            proceso.Close();
+                }
+            }
+            catch
+            {
+            }
+            
+            
+            if (!string.IsNullOrEmpty(urlUpdate))
+            {
+
+                try
+                {
+                    WebClient webClient = new WebClient();
+                    
+                    webClient.DownloadFileCompleted += delegate(object senderD, AsyncCompletedEventArgs eD)
+                    {
+                        //verefica se versão local é igual a do servidor
+                        if (getLatestVersion() == currentVersion())
+                        {
+                            abrirEmissor();
+                            return;
+                        }
+                        else
+                        {
+                            downloadFiles();
+                            return;
+                        }
+                    };
+                    webClient.DownloadFileAsync(new Uri(urlUpdate+"update.txt"), path + "\\update.txt");
+
+                    _stop = false;
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(VereficaDownload), new object());
+                    
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(string.Format("Erro Fatal:\n{0}\n{1}", ex.Message, ex.InnerException), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    this.Close();
+                    Application.Exit();
+
+                }
+            }
+            else
+            {
+                abrirEmissor();
+            }
+        }
+    }
+}
