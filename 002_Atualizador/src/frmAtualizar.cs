@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.Linq;
 using System.Windows.Forms;
 using System.Net;
@@ -11,7 +12,7 @@ namespace Atualizador
 {
     public partial class frmAtualizar : Form
     {
-        private static string urlUpdate = "https://updates.example/update/";
+        private static string urlUpdate = ConfigurationManager.AppSettings["urlUpdate"] ?? "https://updates.example/update/";
         public static bool homologacao = false;
         private static string path = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
         private int totalArquivos;
@@ -33,7 +34,7 @@ namespace Atualizador
             try
             {
                 using (var client = new WebClient())
-                using (client.OpenRead("http://www.google.com"))
+                using (client.OpenRead(ConfigurationManager.AppSettings["urlInternet"] ?? "http://www.google.com"))
                     return true;
             }
             catch
@@ -119,7 +120,7 @@ namespace Atualizador
         {
             try
             {
-                string basePath = Path.GetFullPath(path).TrimEnd('\\') + "\\";
+                string basePath = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 string full = Path.GetFullPath(destino);
                 return full.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
             }

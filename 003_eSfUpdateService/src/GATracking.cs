@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.Net;
+using log4net;
+
+namespace nordeZa
+{
+    public class GATracking
+    {
+        private readonly ILog _log;
+
+        public GATracking(ILog log)
+        {
+            _log = log;
+        }
+
+        /// <summary>
+        /// Envia a exceção como um hit de analytics ao coletor da chave "gaUrl", com o id da chave
+        /// "gaTrackingId". Quando não consegue, só registra no log.
+        /// </summary>
+        public void TrackException(string description, string fatal)
+        {
+            try
+            {
+                using (var client = new WebClient())
+                {
+                    client.UploadValues(ConfigurationManager.AppSettings["gaUrl"], new NameValueCollection
+                    {
+                        { "v", "1" },
+                        { "tid", ConfigurationManager.AppSettings["gaTrackingId"] },
+                        { "cid", Environment.MachineName },
+                        { "t", "exception" },
+                        { "exd", description },
+                        { "exf", fatal }
+                    });
+                }
+            }
+            catch (Exception ex)
+            {
+                _log.Warn("Não foi possível enviar a exceção ao analytics: " + ex.Message);
+            }
+        }
+    }
+}
