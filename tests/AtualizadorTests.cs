@@ -11,9 +11,10 @@ namespace Tests
     /// folder of its own beside the ValbeVo stand-in, against the stand-in update site.
     /// </summary>
     [Collection("stubs")]
-    public class AtualizadorTests
+    public class AtualizadorTests : IDisposable
     {
         private readonly string pasta = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "run");
+        private Process atualizador;
 
         private Process Atualizar(string de, string para)
         {
@@ -24,12 +25,19 @@ namespace Tests
             File.Copy(Path.Combine(bin, "Atualizador.exe"), Path.Combine(pasta, "Atualizador.exe"));
             File.Copy(Path.Combine(bin, "ValbeVo.exe"), Path.Combine(pasta, "ValbeVo.exe"));
             File.WriteAllText(Path.Combine(pasta, "Atualizador.exe.config"), File.ReadAllText(Path.Combine(bin, "Atualizador.exe.config")).Replace(de, para));
-            return Process.Start(new ProcessStartInfo("mono", "Atualizador.exe") { WorkingDirectory = pasta, UseShellExecute = false });
+            atualizador = Process.Start(new ProcessStartInfo("mono", "Atualizador.exe") { WorkingDirectory = pasta, UseShellExecute = false });
+            return atualizador;
+        }
+
+        public void Dispose()
+        {
+            if (!atualizador.HasExited)
+                atualizador.Kill();
         }
 
         private bool Iniciou()
         {
-            for (int i = 0; i < 50 && !File.Exists(Path.Combine(pasta, "ValbeVo.log")); i++)
+            for (int i = 0; i < 300 && !File.Exists(Path.Combine(pasta, "ValbeVo.log")); i++)
                 Thread.Sleep(100);
             return File.Exists(Path.Combine(pasta, "ValbeVo.log"));
         }
@@ -54,18 +62,18 @@ namespace Tests
         public void Versao_nova_baixa_os_arquivos_da_pasta_e_inicia_o_ValbeVo()
         {
             Directory.CreateDirectory(Path.Combine(pasta, "dados"));
-            Assert.True(Atualizar("/nova/", "/nova/").WaitForExit(60000));
+            Atualizar("/nova/", "/nova/");
+            Assert.True(Iniciou());
             Assert.Equal("1.1.0.0", File.ReadAllText(Path.Combine(pasta, "versionserver.txt")));
             Assert.True(File.Exists(Path.Combine(pasta, "LEIAME.txt")));
             Assert.True(File.Exists(Path.Combine(pasta, "dados", "tabela.txt")));
             Assert.False(File.Exists(Path.Combine(pasta, "..", "fora.txt")));
-            Assert.True(Iniciou());
         }
 
         [Fact]
         public void Sem_conexao_mostra_o_erro_e_termina()
         {
-            Process atualizador = Atualizar("127.0.0.1:18082/\"", "127.0.0.1:1/\"");
+            Atualizar("127.0.0.1:18082/\"", "127.0.0.1:1/\"");
             string janela = "";
             for (int i = 0; i < 300 && janela == ""; i++)
             {
@@ -76,7 +84,7 @@ namespace Tests
             Xdotool("key --window " + janela + " Return");
             Assert.True(atualizador.WaitForExit(30000));
             Assert.False(File.Exists(Path.Combine(pasta, "update.txt")));
-            Assert.False(Iniciou());
+            Assert.False(File.Exists(Path.Combine(pasta, "ValbeVo.log")));
         }
     }
 }

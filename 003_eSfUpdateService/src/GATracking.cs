@@ -17,24 +17,28 @@ namespace nordeZa
 
         /// <summary>
         /// Envia a exceção como um hit de analytics ao coletor da chave "gaUrl", com o id da chave
-        /// "gaTrackingId". Quando não consegue, só registra no log.
+        /// "gaTrackingId", sem esperar pela resposta. Quando não consegue, só registra no log.
         /// </summary>
         public void TrackException(string description, string fatal)
         {
             try
             {
-                using (var client = new WebClient())
+                var client = new WebClient();
+                client.UploadValuesCompleted += (sender, e) =>
                 {
-                    client.UploadValues(ConfigurationManager.AppSettings["gaUrl"], new NameValueCollection
-                    {
-                        { "v", "1" },
-                        { "tid", ConfigurationManager.AppSettings["gaTrackingId"] },
-                        { "cid", Environment.MachineName },
-                        { "t", "exception" },
-                        { "exd", description },
-                        { "exf", fatal }
-                    });
-                }
+                    if (e.Error != null)
+                        _log.Warn("Não foi possível enviar a exceção ao analytics: " + e.Error.Message);
+                    client.Dispose();
+                };
+                client.UploadValuesAsync(new Uri(ConfigurationManager.AppSettings["gaUrl"]), new NameValueCollection
+                {
+                    { "v", "1" },
+                    { "tid", ConfigurationManager.AppSettings["gaTrackingId"] },
+                    { "cid", Environment.MachineName },
+                    { "t", "exception" },
+                    { "exd", description },
+                    { "exf", fatal }
+                });
             }
             catch (Exception ex)
             {
