@@ -128,6 +128,8 @@ def route(verb, parts, query, body):
         webhook.clear()
         webhook.update(body, object="webhook")
         return webhook
+    if parts == ["webhook"] and verb == "GET":
+        return webhook
     raise ApiError(404, "not_found", "Rota %s /%s não existe." % (verb, "/".join(parts)))
 
 

@@ -104,9 +104,13 @@ namespace Tests
         }
 
         [Fact]
-        public void CreateOrUpdateWebhook_diz_se_salvou()
+        public void CreateOrUpdateWebhook_liga_as_notificacoes_e_diz_se_salvou()
         {
             Assert.True(CreateOrUpdateWebhook.Execute(token, "pay_1"));
+            var http = new AsaasSDK.HttpHelper { BaseUrl = "http://127.0.0.1:18081/", Token = "chave-de-teste" };
+            dynamic webhook = http.SendRequest(http.GetWebRequest("api/v3/webhook", "GET"), null);
+            Assert.True((bool)webhook.enabled);
+            Assert.False((bool)webhook.interrupted);
             Assert.False(CreateOrUpdateWebhook.Execute(Token(""), "pay_1"));
         }
 

@@ -70,10 +70,8 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(pasta, "..", "fora.txt")));
         }
 
-        [Fact]
-        public void Sem_conexao_mostra_o_erro_e_termina()
+        private void ConfirmarErro()
         {
-            Atualizar("127.0.0.1:18082/\"", "127.0.0.1:1/\"");
             string janela = "";
             for (int i = 0; i < 300 && janela == ""; i++)
             {
@@ -83,6 +81,32 @@ namespace Tests
             Assert.NotEqual("", janela);
             Xdotool("key --window " + janela + " Return");
             Assert.True(atualizador.WaitForExit(30000));
+        }
+
+        [Fact]
+        public void Lista_sem_arquivos_inicia_o_ValbeVo()
+        {
+            Atualizar("/nova/", "/vazia/");
+            Assert.True(Iniciou());
+        }
+
+        [Theory]
+        [InlineData("/falha/")]
+        [InlineData("/ausente/")]
+        public void Falha_de_download_mostra_o_erro_e_nao_inicia_o_ValbeVo(string lista)
+        {
+            Directory.CreateDirectory(pasta);
+            File.WriteAllText(Path.Combine(pasta, "update.txt"), "1.3.0.0\n1\nLEIAME.txt\n");
+            Atualizar("/nova/", lista);
+            ConfirmarErro();
+            Assert.False(File.Exists(Path.Combine(pasta, "ValbeVo.log")));
+        }
+
+        [Fact]
+        public void Sem_conexao_mostra_o_erro_e_termina()
+        {
+            Atualizar("127.0.0.1:18082/\"", "127.0.0.1:1/\"");
+            ConfirmarErro();
             Assert.False(File.Exists(Path.Combine(pasta, "update.txt")));
             Assert.False(File.Exists(Path.Combine(pasta, "ValbeVo.log")));
         }

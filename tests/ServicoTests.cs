@@ -23,35 +23,37 @@ namespace Tests
             typeof(Principal).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(servico, argumentos);
         }
 
-        private static void Iniciar(string versaoLocal)
+        private static Principal Iniciar(string versaoLocal)
         {
             Directory.CreateDirectory(pasta);
             File.Delete(aviso);
             File.WriteAllText(Path.Combine(pasta, "version.txt"), versaoLocal + Environment.NewLine);
             var servico = new Principal();
-            servico._timer.Enabled = false;
             // Under Mono, System.Web's HttpUtility puts a web configuration system in place of this
             // program's one; the service has its own process, the tests put theirs back.
             FieldInfo sistema = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
             object configuracao = sistema.GetValue(null);
             Chamar(servico, "OnStart", new object[] { new string[0] });
             sistema.SetValue(null, configuracao);
+            return servico;
         }
 
         [Fact]
         public void Inicio_so_deixa_Update_txt_quando_o_servidor_tem_versao_nova()
         {
-            Iniciar("2.5.1");
+            Chamar(Iniciar("2.5.1"), "OnStop");
             Assert.False(File.Exists(aviso));
-            Iniciar("2.4.9");
+            Chamar(Iniciar("2.4.9"), "OnStop");
             Assert.Equal(DateTime.Today.ToString("dd/MM/yyyy") + "|2.5.1", File.ReadAllText(aviso).Trim());
         }
 
         [Fact]
-        public void Parada_para_o_timer()
+        public void Timer_corre_do_inicio_a_parada_no_intervalo_do_config()
         {
-            var servico = new Principal();
+            Assert.False(new Principal()._timer.Enabled);
+            Principal servico = Iniciar("2.5.1");
             Assert.True(servico._timer.Enabled);
+            Assert.Equal(3600000, servico._timer.Interval);
             Chamar(servico, "OnStop");
             Assert.False(servico._timer.Enabled);
         }

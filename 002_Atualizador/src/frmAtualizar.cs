@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Linq;
@@ -18,6 +19,7 @@ namespace Atualizador
         private int totalArquivos;
         private int totalArquivosBaixados;
         private static bool _stop;
+        private readonly Dictionary<object, long> bytesRecebidos = new Dictionary<object, long>();
         
         public static string currentVersion()
         {
@@ -50,9 +52,7 @@ namespace Atualizador
             {
                 MessageBox.Show(string.Format("Conexões com a Internet não estão disponíveis."), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 System.Threading.Thread.Sleep(10000);
-                this.Close();
-                Application.Exit();
-                return;
+                Environment.Exit(0);
             }
         }
 
@@ -104,6 +104,13 @@ namespace Atualizador
                 webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(webClient_DownloadProgressChanged);                
                 webClient.DownloadFileCompleted += delegate(object senderD, AsyncCompletedEventArgs eD)
                 {
+                    if (eD.Error != null)
+                    {
+                        _stop = true;
+                        MessageBox.Show(string.Format("Erro Fatal:\n{0}\n{1}", eD.Error.Message, eD.Error.InnerException), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        Application.Exit();
+                        return;
+                    }
                     totalArquivosBaixados++;
                     lbDownload.Text = "Executando Download...(" + totalArquivosBaixados + "/" + totalArquivos + ")";
                     Application.DoEvents();
@@ -113,6 +120,8 @@ namespace Atualizador
                 webClient.DownloadFileAsync(new Uri(urlUpdate + arquivo), destino);
                 
             }
+            if (totalArquivos == 0)
+                abrirEmissor();
 
         }
 
@@ -139,7 +148,10 @@ namespace Atualizador
 
         void webClient_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            progress_bar.Value = Math.Min(progress_bar.Maximum, progress_bar.Value + ((int)e.BytesReceived / 1024));
+            long anteriores;
+            bytesRecebidos.TryGetValue(sender, out anteriores);
+            bytesRecebidos[sender] = e.BytesReceived;
+            progress_bar.Value = Math.Min(progress_bar.Maximum, progress_bar.Value + (int)(e.BytesReceived / 1024 - anteriores / 1024));
             Application.DoEvents();
         }
 
@@ -207,6 +219,13 @@ namespace Atualizador
                     
                     webClient.DownloadFileCompleted += delegate(object senderD, AsyncCompletedEventArgs eD)
                     {
+                        if (eD.Error != null)
+                        {
+                            _stop = true;
+                            MessageBox.Show(string.Format("Erro Fatal:\n{0}\n{1}", eD.Error.Message, eD.Error.InnerException), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            Application.Exit();
+                            return;
+                        }
                         //verefica se versão local é igual a do servidor
                         if (getLatestVersion() == currentVersion())
                         {

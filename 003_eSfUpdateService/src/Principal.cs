@@ -48,7 +48,6 @@ namespace eSfUpdateService
             _timer = new Timer();
             _timer.AutoReset = true;
             _timer.Elapsed += OnElapsedEvent;
-            _timer.Enabled = true;
 
             InitializeComponent();
         }
@@ -79,6 +78,7 @@ namespace eSfUpdateService
                 _log.Error(ex.Message);
                 WriteToEventLog("Erro na execução do processo: " + ex.Message);
             }
+            _timer.Enabled = true;
         }
 
         private void fecharProcesso(string nomeProcesso)
@@ -272,6 +272,7 @@ namespace eSfUpdateService
             log.Source = logName;
             log.EnableRaisingEvents = true;
             log.WriteEntry(message);
+            log.Dispose();
         }
     }
 }

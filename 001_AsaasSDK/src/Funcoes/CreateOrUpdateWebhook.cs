@@ -17,8 +17,8 @@ namespace AsaasSDK.Funcoes
                 {
                     url = "https://notification.example/api/StatusPagamento/Asaas",
                     email = "notification@notification.example",
-                    enabled = false,
-                    interrupted = true,
+                    enabled = true,
+                    interrupted = false,
                     apiVersion = 3
                 });
 

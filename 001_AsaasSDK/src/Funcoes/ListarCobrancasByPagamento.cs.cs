@@ -38,6 +38,12 @@ namespace AsaasSDK.Funcoes
                     };
 
                     response = JsonConvert.DeserializeObject<ListChargesResponse>(Convert.ToString(request), settings);
+                    while (response.hasMore)
+                    {
+                        var pagina = JsonConvert.DeserializeObject<ListChargesResponse>(Convert.ToString(obj.Request(Url, new { offset = response.data.Count, limit = 100, paymentDate = DataPagamento, status = "RECEIVED" })), settings);
+                        response.data.AddRange(pagina.data);
+                        response.hasMore = pagina.hasMore;
+                    }
                 }
                 Console.WriteLine(request);
             }
