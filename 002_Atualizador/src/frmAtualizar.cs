@@ -106,9 +106,7 @@ namespace Atualizador
                 {
                     if (eD.Error != null)
                     {
-                        _stop = true;
-                        MessageBox.Show(string.Format("Erro Fatal:\n{0}\n{1}", eD.Error.Message, eD.Error.InnerException), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        Application.Exit();
+                        pararComErro(eD.Error);
                         return;
                     }
                     totalArquivosBaixados++;
@@ -171,6 +169,16 @@ namespace Atualizador
             }
         }
 
+        /// <summary>
+        /// Um download falhou: nada é iniciado, o erro é mostrado e o programa termina.
+        /// </summary>
+        private static void pararComErro(Exception erro)
+        {
+            _stop = true;
+            MessageBox.Show(string.Format("Erro Fatal:\n{0}\n{1}", erro.Message, erro.InnerException), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            Application.Exit();
+        }
+
         private static void abrirEmissor()
         {
             _stop = true;
@@ -221,9 +229,7 @@ namespace Atualizador
                     {
                         if (eD.Error != null)
                         {
-                            _stop = true;
-                            MessageBox.Show(string.Format("Erro Fatal:\n{0}\n{1}", eD.Error.Message, eD.Error.InnerException), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            Application.Exit();
+                            pararComErro(eD.Error);
                             return;
                         }
                         //verefica se versão local é igual a do servidor
