@@ -2,7 +2,7 @@
 """Stand-in for the payment API (not the real service), for runs and tests on this machine.
 
 Keeps customers, charges and installments in memory and serves the routes of
-001_AsaasSDK/src/MetodosAPi.cs under /api/v3 with the verbs given there. A request without an
+AsaasSDK/MetodosAPi.cs under /api/v3 with the verbs given there. A request without an
 access_token header is refused; every error is answered as {"errors":[{"code":..,"description":..}]}.
 
     python3 stubs/asaas_api.py [port]      (default 18081, on 127.0.0.1)

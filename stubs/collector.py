@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 """Stand-in analytics collector (not the real service): takes the hits that the service
-003_eSfUpdateService sends to /collect, prints each one and appends it, as a JSON line, to the file
+eSfUpdateService sends to /collect, prints each one and appends it, as a JSON line, to the file
 given (default stubs/hits.log).
 
     python3 stubs/collector.py [port] [file]      (default 18083, on 127.0.0.1)

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Each job of 001_AsaasSDK through Funcoes.*.Execute against the payment-API stand-in, whose
+    /// Each job of AsaasSDK through Funcoes.*.Execute against the payment-API stand-in, whose
     /// address is the sandbox address in this project's App.config.
     /// </summary>
     [Collection("stubs")]
