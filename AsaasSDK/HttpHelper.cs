@@ -70,10 +70,10 @@ namespace AsaasSDK
             using (var response = request.GetResponse())
             {
                 var streamReader = new System.IO.StreamReader(response.GetResponseStream());
-                object enumerable = new { };
+                object modelo = new { };
                 // The whole reply is read into one string, then deserialized using the empty
                 // anonymous object as the type template.
-                return JsonConvert.DeserializeAnonymousType(streamReader.ReadToEnd(), enumerable);
+                return JsonConvert.DeserializeAnonymousType(streamReader.ReadToEnd(), modelo);
             }
         }
     }

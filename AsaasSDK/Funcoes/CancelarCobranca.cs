@@ -13,13 +13,13 @@ namespace AsaasSDK.Funcoes
             try
             {
                 Endpoints endpoints = new Endpoints(token.Access_Token, token.Sandbox);
-                var customer = endpoints.Request(MetodosAPi.DeleteCharge(id_da_cobranca), null);
+                var cobranca = endpoints.Request(MetodosAPi.DeleteCharge(id_da_cobranca), null);
 
                 return new CommandResultAsaas(false)
                 {
                     success = true,
                     mensagem = "Cobranca excluida com sucesso.\n",
-                    data = customer
+                    data = cobranca
                 };
             }
             catch (Exception ex)

@@ -10,15 +10,15 @@ namespace AsaasSDK.Funcoes
         {
             try
             {
-                var obj = new Endpoints(typeof(CreateCharge), token.Access_Token, token.Sandbox);
+                var endpoints = new Endpoints(typeof(CreateCharge), token.Access_Token, token.Sandbox);
                
-                var request = obj.Request(MetodosAPi.CreateCharge(), charge);
+                var response = endpoints.Request(MetodosAPi.CreateCharge(), charge);
 
                 return new CommandResultAsaas()
                 {
                     success = true,
                     mensagem = "Cobrança criada com sucesso.\n",
-                    data = request
+                    data = response
                 };
             }
             catch (Exception ex)

@@ -9,15 +9,15 @@ namespace AsaasSDK.Funcoes
         {
             try
             {
-                var obj = new Endpoints(typeof(CreateCustomer), token.Access_Token, token.Sandbox);
+                var endpoints = new Endpoints(typeof(CreateCustomer), token.Access_Token, token.Sandbox);
 
-                var request = obj.Request(MetodosAPi.CreateCustomer(), customer);
+                var response = endpoints.Request(MetodosAPi.CreateCustomer(), customer);
 
                 return new CommandResultAsaas()
                 {
                     success = true,
                     mensagem = "Cliente cadastrado com sucesso.\n",
-                    data = request
+                    data = response
                 };
             }
             catch (Exception ex)

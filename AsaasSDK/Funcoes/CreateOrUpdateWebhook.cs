@@ -13,7 +13,7 @@ namespace AsaasSDK.Funcoes
             Endpoints endpoints = new Endpoints(token.Access_Token, token.Sandbox);
             try
             {
-                var customer = endpoints.Request(MetodosAPi.CreateOrUpdateWebhook(), new
+                var webhook = endpoints.Request(MetodosAPi.CreateOrUpdateWebhook(), new
                 {
                     url = "https://notification.example/api/StatusPagamento/Asaas",
                     email = "notification@notification.example",
@@ -22,9 +22,9 @@ namespace AsaasSDK.Funcoes
                     apiVersion = 3
                 });
 
-                if (customer != null)
+                if (webhook != null)
                 {
-                    return customer.@object == "webhook";
+                    return webhook.@object == "webhook";
                 }
                 return false;
             }

@@ -17,7 +17,7 @@ namespace AsaasSDK.Funcoes
         {
             try
             {
-                var x = new Endpoints(token.Access_Token, token.Sandbox);
+                var endpoints = new Endpoints(token.Access_Token, token.Sandbox);
 
 
                 return new CommandResultAsaas()
@@ -25,7 +25,7 @@ namespace AsaasSDK.Funcoes
                     success = true,
                     mensagem = "Cobrança alterada com sucesso.\n",
 
-                    data = x.Request(MetodosAPi.EditCharge(GUIDBoletoNow), param)
+                    data = endpoints.Request(MetodosAPi.EditCharge(GUIDBoletoNow), param)
                 };
             }
             catch (Exception ex)

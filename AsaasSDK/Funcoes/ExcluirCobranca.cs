@@ -9,15 +9,15 @@ namespace AsaasSDK.Funcoes
         {
             try
             {
-                var obj = new Endpoints(typeof(ExcluirCobranca), token.Access_Token, token.Sandbox);
+                var endpoints = new Endpoints(typeof(ExcluirCobranca), token.Access_Token, token.Sandbox);
 
-                var request = obj.Request(MetodosAPi.DeleteCharge(id_da_cobranca), null);
+                var response = endpoints.Request(MetodosAPi.DeleteCharge(id_da_cobranca), null);
 
                 return new CommandResultAsaas()
                 {
                     success = true,
                     mensagem = "Cobranca excluida com sucesso.\n",
-                    data = request
+                    data = response
                 };
             }
             catch (Exception ex)

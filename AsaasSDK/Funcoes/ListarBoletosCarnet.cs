@@ -11,13 +11,13 @@ namespace AsaasSDK.Funcoes
             try
             {
                 Endpoints endpoints = new Endpoints(token.Access_Token, token.Sandbox);
-                var customer = endpoints.Request(MetodosAPi.ListBoletosCarnet(idCarnet), null);
+                var boletos = endpoints.Request(MetodosAPi.ListBoletosCarnet(idCarnet), null);
 
                 return new CommandResultAsaas(false)
                 {
                     success = true,
                     mensagem = "Boletos do carnê carregado com sucesso.\n",
-                    data = customer,
+                    data = boletos,
                 };
             }
             catch (Exception ex)

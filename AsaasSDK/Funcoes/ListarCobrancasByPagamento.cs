@@ -13,43 +13,43 @@ namespace AsaasSDK.Funcoes
 
             try
             {
-                var obj = new Endpoints(typeof(ListarCobrancasByPagamento), token.Access_Token, token.Sandbox);
+                var endpoints = new Endpoints(typeof(ListarCobrancasByPagamento), token.Access_Token, token.Sandbox);
 
-                var Url = MetodosAPi.ListBoletos();
+                var metodo = MetodosAPi.ListBoletos();
 
                 var Parms = new { offset = 0, limit = 100, paymentDate = DataPagamento, status = "RECEIVED" };
 
-                var request = obj.Request(Url, Parms);              
+                var json = endpoints.Request(metodo, Parms);              
 
                 try
                 {
                     if (!File.Exists(log_json))
                         File.Create(log_json).Dispose();
 
-                    File.AppendAllText(log_json, request.ToString());
+                    File.AppendAllText(log_json, json.ToString());
                 }
                 catch { }
 
-                if (request != null)
+                if (json != null)
                 {
                     JsonSerializerSettings settings = new JsonSerializerSettings
                     {
                         DateFormatString = "dd/MM/yyyy"
                     };
 
-                    response = JsonConvert.DeserializeObject<ListChargesResponse>(Convert.ToString(request), settings);
+                    response = JsonConvert.DeserializeObject<ListChargesResponse>(Convert.ToString(json), settings);
                     while (response.hasMore)
                     {
-                        var pagina = JsonConvert.DeserializeObject<ListChargesResponse>(Convert.ToString(obj.Request(Url, new { offset = response.data.Count, limit = 100, paymentDate = DataPagamento, status = "RECEIVED" })), settings);
+                        var pagina = JsonConvert.DeserializeObject<ListChargesResponse>(Convert.ToString(endpoints.Request(metodo, new { offset = response.data.Count, limit = 100, paymentDate = DataPagamento, status = "RECEIVED" })), settings);
                         response.data.AddRange(pagina.data);
                         response.hasMore = pagina.hasMore;
                     }
                 }
-                Console.WriteLine(request);
+                Console.WriteLine(json);
             }
-            catch (AsException up)
+            catch (AsException ex)
             {
-                Console.WriteLine(up.Message);
+                Console.WriteLine(ex.Message);
             }
             return response;
         }

@@ -9,15 +9,15 @@ namespace AsaasSDK.Funcoes
         {
             try
             {
-                var obj = new Endpoints(typeof(MarcarCobrancaComoPaga), token.Access_Token, token.Sandbox);
+                var endpoints = new Endpoints(typeof(MarcarCobrancaComoPaga), token.Access_Token, token.Sandbox);
 
-                var request = obj.Request(MetodosAPi.MarcarCobrancaComoPaga(id_da_cobranca), param);
+                var response = endpoints.Request(MetodosAPi.MarcarCobrancaComoPaga(id_da_cobranca), param);
 
                 return new CommandResultAsaas()
                 {
                     success = true,
                     mensagem = "Cobrança marcada como paga com sucesso.\n",
-                    data = request
+                    data = response
                 };
             }
             catch (Exception ex)
