@@ -50,7 +50,7 @@ namespace Atualizador
             if (homologacao) this.Text = this.Text + "(HOMOLOGAÇÃO)";
             if (CheckForInternetConnection() == false)
             {
-                MessageBox.Show(string.Format("Conexões com a Internet não estão disponíveis."), "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Conexões com a Internet não estão disponíveis.", "SYNC NF-e - Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 System.Threading.Thread.Sleep(10000);
                 Environment.Exit(0);
             }
@@ -61,7 +61,7 @@ namespace Atualizador
             if (File.Exists(path + "\\update.txt"))
             {
                 var linhas = File.ReadAllLines(path + "\\update.txt");
-                return (string)linhas[0];
+                return linhas[0];
             }
             return "0.0.0.0";
         }
