@@ -25,7 +25,7 @@ namespace eSfUpdateService
         public Timer _timer;
         private readonly GATracking _gaTracking;
         private localLib lclib;
-        private UpdateFile up;
+        private UpdateFile updateFile;
 
         protected override void Dispose(bool disposing)
         {
@@ -39,7 +39,7 @@ namespace eSfUpdateService
         public Principal()
         {
             _gaTracking = new GATracking(_log);
-            up = new UpdateFile(_log, _gaTracking);
+            updateFile = new UpdateFile(_log, _gaTracking);
             lclib = new localLib(_log);
 
             log4net.GlobalContext.Properties["DiretorioArquivosBelritixSynonor"] = EXEPATH;
@@ -83,7 +83,6 @@ namespace eSfUpdateService
 
         private void fecharProcesso(string nomeProcesso)
         {
-            string applicationName = string.Empty;
             foreach (Process clsProcess in Process.GetProcesses())
             {
                 if (clsProcess.ProcessName.StartsWith(nomeProcesso))
@@ -162,11 +161,11 @@ namespace eSfUpdateService
                                                                                     .Replace("..\\", "");
                 _log.Info("XML local:" + xmlVerifica);
                 WriteToEventLog("XML local:" + xmlVerifica);
-                var leArquivo = new SecureString();
+                var caminhoXml = new SecureString();
                 for (var i = 0; i < xmlVerifica.Length; i++)
-                    leArquivo.AppendChar(xmlVerifica[i]);
+                    caminhoXml.AppendChar(xmlVerifica[i]);
 
-                string vrXmlString = up.readXml(leArquivo, "versao-assistente");
+                string vrXmlString = updateFile.readXml(caminhoXml, "versao-assistente");
 
                 int count = vrXmlString.Where(v => v.Equals('.')).Count();
                 if (count == 3)
@@ -178,8 +177,8 @@ namespace eSfUpdateService
                 {
                     WriteToEventLog("XML versão atual:" + vrXmlString);
                     _log.Info("XML versão atual:" + vrXmlString);
-                    bool vrsao = compVersao.Compare(versaoTxt, vrXmlString) > -1;
-                    if (!vrsao)
+                    bool atualizado = compVersao.Compare(versaoTxt, vrXmlString) > -1;
+                    if (!atualizado)
                     {
                         string vrArquivoTxt = string.Format(@"{0}UpdateBelritix\Update.txt", EXEPATH);
                         Directory.CreateDirectory(string.Format(@"{0}UpdateBelritix", EXEPATH));
@@ -242,12 +241,10 @@ namespace eSfUpdateService
             {
                 using (StreamReader file = File.OpenText(localArquivoTxt))
                 {
-                    string typeString = string.Empty;
                     string linha = file.ReadLine();
                     string verificaVersao = linha != null ? linha.Trim(new char[] { ' ', '\r', '\n' }) : null;
-                    typeString = verificaVersao;
                     if (verificaVersao != null)
-                        versao = typeString;
+                        versao = verificaVersao;
                 }
             }
             return versao;
@@ -255,10 +252,10 @@ namespace eSfUpdateService
 
         private void setData()
         {
-            DateTime ultimaVQV = System.DateTime.Now.Date;
+            DateTime ultimaAnalise = System.DateTime.Now.Date;
             WriteToEventLog("Data da ultima atualização:");
-            lclib.setMsg("ultimaAnalise", ultimaVQV.ToString("dd/MM/yyyy"), _gaTracking);
-            WriteToEventLog("Fixar a data da ultima atualização: " + ultimaVQV.ToString("dd/MM/yyyy"));
+            lclib.setMsg("ultimaAnalise", ultimaAnalise.ToString("dd/MM/yyyy"), _gaTracking);
+            WriteToEventLog("Fixar a data da ultima atualização: " + ultimaAnalise.ToString("dd/MM/yyyy"));
         }
 
         private static void WriteToEventLog(string message)
